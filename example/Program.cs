@@ -41,6 +41,8 @@ public static class Program
 
 	public static void Command(string[] a)
 	{
+		// A button is pressed during a frame, after the scene's Start calls.
+		Engine.Starts();
 		switch (a[0])
 		{
 		case "wait": Engine.Run(Number(a[1])); break;

@@ -11,8 +11,8 @@ public static class StartScenes
 		GameObject device = Obj("DeviceSound");
 		DeviceSound sound = device.AddComponent<DeviceSound>();
 		sound.listenerA = device.AddComponent<AudioListener>();
-		sound.source_bgm = Source("BGM", device);
-		sound.source_effect = Source("Effect", device);
+		sound.source_bgm = Source("source_bgm", device);
+		sound.source_effect = Source("source_effect", device);
 		sound.BGM = 0.5f;
 		sound.Effect = 0.8f;
 		Obj("DeviceVibrate").AddComponent<DeviceVibrate>();
@@ -44,15 +44,16 @@ public static class StartScenes
 		option.bgmcheck = Sprite("BGMSwitch", panel);
 		option.effectcheck = Sprite("EffectSwitch", panel);
 		option.keybiding = binding;
-		option._slider = Slider("BGM", panel, option, "OnVolume");
-		option._slider2 = Slider("Effect", panel, option, "Effect");
+		option._slider = Slider("BGM", panel, option, "OnVolume", 0.5f);
+		option._slider2 = Slider("Effect", panel, option, "Effect", 0.8f);
 
 		Obj("Credit").AddComponent<UIflag>();
 	}
 
-	static UISlider Slider(string name, GameObject panel, OptionScene option, string method)
+	static UISlider Slider(string name, GameObject panel, OptionScene option, string method, float value)
 	{
 		UISlider slider = Obj(name, panel).AddComponent<UISlider>();
+		slider.value = value;
 		slider.onChange.Add(new EventDelegate(option, method));
 		return slider;
 	}

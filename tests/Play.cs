@@ -7,16 +7,20 @@ using UnityEngine;
 
 public static class Play
 {
-	static StringWriter output;
+	static StringWriter output, log;
 
 	/// <summary>What the player saw and heard since the start (the example's standard output).</summary>
 	public static string Output { get { return output.ToString(); } }
+	/// <summary>Unity's log (Debug.Log, print) since the start.</summary>
+	public static string Log { get { return log.ToString(); } }
 
 	/// <summary>Starts at the title (which loads the options and DeviceSound), then loads the scene.</summary>
 	public static void Start(string scene = "title", bool lite = false)
 	{
 		output = new StringWriter();
 		Console.SetOut(output);
+		log = new StringWriter();
+		Console.SetError(log);
 		PlayerPrefs.File = null;
 		Diging.play = false;
 		Diging.tutorial = Driving.tutorial = true;
@@ -24,8 +28,9 @@ public static class Play
 		DigingBucket.shoveling = false;
 		UICamera.mMouse[0].pressed = null;
 		Program.Start(lite);
+		if (scene == "title") return;
 		Engine.Frame();
-		if (scene != "title") Engine.LoadLevel(scene);
+		Engine.LoadLevel(scene);
 	}
 
 	/// <summary>Runs the example's commands, one a line.</summary>

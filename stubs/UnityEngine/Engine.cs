@@ -125,14 +125,7 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			Time.Advance(FrameTime);
-			foreach (GameObject go in Live())
-				foreach (Component c in go.components.ToArray())
-				{
-					MonoBehaviour mb = c as MonoBehaviour;
-					if (mb == null || mb.started || !mb.awoken || !mb.enabled || mb.destroyed || !go.activeInHierarchy) continue;
-					mb.started = true;
-					Call(mb, "Start");
-				}
+			Starts();
 			if (Time.timeScale > 0)
 			{
 				Phase("FixedUpdate");
@@ -153,6 +146,23 @@ namespace UnityEngine
 			foreach (Object o in doomed.ToArray()) DestroyNow(o);
 			doomed.Clear();
 			if (nextLevel != null) { string level = nextLevel; nextLevel = null; LoadLevel(level); }
+		}
+
+		/// <summary>Calls Start on the behaviours woken since the last frame, as Unity does before their first Update.</summary>
+		public static void Starts()
+		{
+			for (bool again = true; again; )
+			{
+				again = false;
+				foreach (GameObject go in Live())
+					foreach (Component c in go.components.ToArray())
+					{
+						MonoBehaviour mb = c as MonoBehaviour;
+						if (mb == null || mb.started || !mb.awoken || !mb.enabled || mb.destroyed || !go.activeInHierarchy) continue;
+						mb.started = again = true;
+						Call(mb, "Start");
+					}
+			}
 		}
 
 		/// <summary>Runs frames for the given seconds of unscaled time, or until the game quits.</summary>
