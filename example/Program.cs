@@ -50,7 +50,10 @@ public static class Program
 		case "down": Input.SetKey(Key(a[1]), true); Engine.Frame(); break;
 		case "up": Input.SetKey(Key(a[1]), false); Engine.Frame(); break;
 		case "send":
-			if (!Engine.Call(Build.Find(a[1]), a[2], a.Length > 3 ? Argument(a[3]) : null, a.Length > 3)) Console.WriteLine("? no " + a[2] + " on " + a[1]);
+			object arg = a.Length > 3 ? Argument(a[3]) : null;
+			// A whole number also fits a float parameter, as the editor would type it.
+			if (!Engine.Call(Build.Find(a[1]), a[2], arg, a.Length > 3) && !(arg is int && Engine.Call(Build.Find(a[1]), a[2], (float)(int)arg, true)))
+				Console.WriteLine("? no " + a[2] + " on " + a[1]);
 			Engine.Frame();
 			break;
 		case "value":

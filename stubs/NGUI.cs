@@ -1,4 +1,5 @@
 // Stand-in for NGUI 3 (the user-interface kit): widgets, slider, toggle, key binding, grid, camera touch table, tween colour and sound/child helpers; own code written from the game's calls.
+using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -30,12 +31,16 @@ public class EventDelegate {
 		this.methodName = methodName;
 	}
 
-	/// <summary>Calls the parameterless method on the target itself (public or not, base classes included).</summary>
+	/// <summary>Calls the parameterless method on the target itself (public or not, base classes included);
+	/// a coroutine it returns is started on the target.</summary>
 	public void Execute() {
 		if (target == null || string.IsNullOrEmpty(methodName)) return;
 		for (System.Type t = target.GetType(); t != null; t = t.BaseType) {
 			MethodInfo m = t.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
-			if (m != null) { m.Invoke(target, null); return; }
+			if (m == null) continue;
+			IEnumerator routine = m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, null, null) as IEnumerator;
+			if (routine != null) target.StartCoroutine(routine);
+			return;
 		}
 	}
 
@@ -134,7 +139,7 @@ static public class NGUITools {
 		if (clip != null && volume > 0.01f) AudioSource.PlayClipAtPoint(clip, Vector3.zero, volume);
 	}
 
-	/// <summary>Clones prefab under parent with a reset local transform.</summary>
+	/// <summary>Clones prefab under parent with a reset local transform and the parent's layer.</summary>
 	static public GameObject AddChild(GameObject parent, GameObject prefab) {
 		GameObject go = UnityEngine.Object.Instantiate(prefab) as GameObject;
 		if (go != null && parent != null) {
@@ -143,6 +148,7 @@ static public class NGUITools {
 			t.localPosition = Vector3.zero;
 			t.localRotation = Quaternion.identity;
 			t.localScale = Vector3.one;
+			go.layer = parent.layer;
 		}
 		return go;
 	}
@@ -158,4 +164,12 @@ public class UIButtonMessage : MonoBehaviour {
 	void OnClick() { if (trigger == Trigger.OnClick) Send(); }
 	void OnPress(bool isPressed) { if (isPressed == (trigger == Trigger.OnPress) && trigger != Trigger.OnClick) Send(); }
 	void Send() { (target != null ? target : gameObject).SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver); }
+}
+
+/// <summary>Shows (or hides, state false) its target when clicked.</summary>
+public class UIButtonActivate : MonoBehaviour {
+	public GameObject target;
+	public bool state = true;
+
+	void OnClick() { if (target != null) target.SetActive(state); }
 }

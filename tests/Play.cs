@@ -28,6 +28,8 @@ public static class Play
 		DigingBucket.shoveling = false;
 		UICamera.mMouse[0].pressed = null;
 		Program.Start(lite);
+		// A new run of the player reads its options afresh.
+		Option.Instance.Load();
 		if (scene == "title") return;
 		Engine.Frame();
 		Engine.LoadLevel(scene);
