@@ -80,6 +80,8 @@ public class digMap : MonoBehaviour
     /// </summary>
     IEnumerator Start()
     {
+        // Static, so a run reloaded from the pause panel would otherwise start with it still set.
+        Diging.play = false;
         Sound.SetActive(true);
         lack_soil = 0;
 
