@@ -73,6 +73,8 @@ public static class DriveScene
 			}
 		}
 		Lane(-170, 62, 82);
+		// A turning marker on lane A that goes when a wheel reaches it.
+		Box("Marker", course, new Vector3(-170, 0.5f, 76), new Vector3(3, 1, 1)).gameObject.AddComponent<Rotate>();
 		Lane(-180, 104, 143);
 		Line(-175, 58, 27, 1, true);
 		Line(-175, 147, 27, 1, true);
