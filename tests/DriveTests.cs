@@ -42,6 +42,8 @@ public class DriveTests
 		// All four wheels are in the finish zone, but the gear is still R.
 		Assert.Equal(DriveMap.STATE.START, map.State);
 		Assert.True(Lamp("StartLamp") && Lamp("CenterLamp") && Lamp("EndLamp") && !Lamp("FinishLamp"));
+		// The turning marker on lane A went when the wheels reached it.
+		Assert.Null(GameObject.Find("Marker"));
 		Play.Do("send Driving OnGearN\nwait 2");
 		Assert.Equal(DriveMap.STATE.FINISH, map.State);
 		Assert.True(Lamp("FinishLamp") && Active("Pass") && !Active("Fail"));
