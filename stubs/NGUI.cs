@@ -6,7 +6,6 @@ using UnityEngine;
 
 public class UIWidget : MonoBehaviour {
 	public int depth;
-	public Color color = Color.white;
 }
 
 public class UILabel : UIWidget {
@@ -128,7 +127,7 @@ public class UICamera : MonoBehaviour {
 }
 
 public class TweenColor : MonoBehaviour {
-	public Color from = Color.white, to = Color.white;
+	public Color from = Color.white;
 }
 
 static public class NGUITools {

@@ -51,8 +51,6 @@ namespace UnityEngine
 
 		/// <summary>True once Application.Quit was called.</summary>
 		public static bool quit { get; internal set; }
-		/// <summary>Exceptions thrown by the game's scripts, logged as Unity logs them.</summary>
-		public static int errors { get; private set; }
 
 		public static void Register(string scene, Action build) { scenes[scene] = build; }
 
@@ -61,7 +59,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in objects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
 			objects.Clear(); pending.Clear(); coroutines.Clear(); timers.Clear(); doomed.Clear();
-			nextLevel = null; quit = false; errors = 0;
+			nextLevel = null; quit = false;
 			Time.Reset(); Input.Reset(); Physics.Reset(); PlayerPrefs.Reload();
 			Random.seed = 12345;
 		}
@@ -223,7 +221,6 @@ namespace UnityEngine
 
 		static void Fault(Exception e)
 		{
-			errors++;
 			Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
 		}
 
@@ -282,11 +279,8 @@ namespace UnityEngine
 			timers.Add(new Timer { due = Time.exact + time, owner = owner, name = name,
 				action = () => { if (!owner.destroyed) Invoke(owner, Method(owner.GetType(), name), null); } });
 		}
-		internal static void CancelInvoke(MonoBehaviour owner, string name) { timers.RemoveAll(t => t.Is(owner, name)); }
-		internal static bool IsInvoking(MonoBehaviour owner, string name) { return timers.Exists(t => t.Is(owner, name)); }
 
 		internal static void DestroyLater(Object obj) { if (!ReferenceEquals(obj, null)) doomed.Add(obj); }
-		internal static void DestroyAfter(Object obj, float t) { timers.Add(new Timer { due = Time.exact + t, action = () => DestroyLater(obj) }); }
 
 		static void DestroyNow(Object obj)
 		{

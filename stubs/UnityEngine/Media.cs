@@ -81,7 +81,6 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		public Material material = new Material();
 	}
 	public class MeshRenderer : Renderer { }

@@ -60,9 +60,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point;
-		public float distance;
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public static class Physics
@@ -155,7 +152,6 @@ namespace UnityEngine
 
 		static Vector3 Flat(Vector3 v) { v.y = 0; return v.normalized; }
 
-		public static bool Raycast(Vector3 origin, Vector3 direction) { RaycastHit hit; return Raycast(origin, direction, out hit, Mathf.Infinity); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit) { return Raycast(origin, direction, out hit, Mathf.Infinity); }
 
 		/// <summary>The nearest box the ray enters; a box that holds the origin is not hit, as in Unity.</summary>
@@ -183,8 +179,6 @@ namespace UnityEngine
 				if (missed || inside || near > best) continue;
 				best = near;
 				hit.collider = c;
-				hit.distance = near;
-				hit.point = origin + d * near;
 			}
 			return hit.collider != null;
 		}

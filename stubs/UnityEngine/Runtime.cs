@@ -15,13 +15,11 @@ namespace UnityEngine
 		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1f;
 		public static float realtimeSinceStartup { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
 		public static int frameCount { get; private set; }
 
 		internal static void Advance(float frame)
 		{
 			frameCount++;
-			unscaledDeltaTime = frame;
 			realtimeSinceStartup += frame;
 			deltaTime = frame * timeScale;
 			exact += deltaTime;
@@ -40,21 +38,19 @@ namespace UnityEngine
 	/// <summary>Input as the player gives it; the example sets keys and the pointer.</summary>
 	public static class Input
 	{
-		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
 		public static Vector3 mousePosition;
 
 		/// <summary>Presses or releases a key (the example's keyboard).</summary>
 		public static void SetKey(KeyCode key, bool pressed)
 		{
 			if (pressed && held.Add(key)) down.Add(key);
-			if (!pressed && held.Remove(key)) up.Add(key);
+			if (!pressed) held.Remove(key);
 		}
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-		public static bool GetMouseButton(int button) { return button == 0 && held.Contains(KeyCode.Mouse0); }
 		public static bool GetButton(string name) { return name == "Fire1" && (held.Contains(KeyCode.Mouse0) || held.Contains(KeyCode.LeftControl)); }
-		internal static void EndFrame() { down.Clear(); up.Clear(); }
+		internal static void EndFrame() { down.Clear(); }
 		internal static void Reset() { held.Clear(); EndFrame(); mousePosition = Vector3.zero; }
 	}
 
@@ -83,7 +79,6 @@ namespace UnityEngine
 			System.IO.File.WriteAllText(File, sb.ToString(), Encoding.UTF8);
 		}
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteAll() { values.Clear(); Save(); }
 		public static void SetInt(string key, int value) { values[key] = value.ToString(); Save(); }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue)
@@ -149,7 +144,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.Error.WriteLine(message); }
-		public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 	}
