@@ -15,7 +15,6 @@ public class DigTests
 	}
 	static void Session(string name, bool lite = false)
 	{
-		Option.Instance.Sound = true;
 		Play.Start("title", lite);
 		foreach (string line in Lines(name))
 			if (!line.StartsWith("#")) Play.Do(line);
@@ -23,7 +22,6 @@ public class DigTests
 	// The course after the countdown, in test mode or practice.
 	static digMap Course(bool practice)
 	{
-		Option.Instance.Sound = true;
 		Play.Start("dig_mode");
 		Play.Do("send Mode " + (practice ? "OnPractice" : "OnTest") + "\nwait 5.2");
 		return Play.Get<digMap>("Map");

@@ -25,7 +25,6 @@ public class DriveTests
 	static DriveMap Course(string mode, string commands, bool lite = false)
 	{
 		// An earlier run that ended paused leaves the shared Option muted (DeviceSound mirrors the pause into it).
-		Option.Instance.Sound = true;
 		Play.Start("drive_mode", lite);
 		Play.Do("send Mode " + mode + "\n" + commands);
 		return Play.Get<DriveMap>("Map");
