@@ -53,15 +53,24 @@ public class UISlider : UIWidget {
 	float mValue;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
-	/// <summary>Clamped to 0..1. Setting it from code does not fire onChange.</summary>
+	/// <summary>Clamped to 0..1. A change made once the slider has started, while it is active, fires onChange.</summary>
 	public float value {
 		get { return mValue; }
-		set { mValue = Mathf.Clamp01(value); }
+		set {
+			float before = mValue;
+			mValue = Mathf.Clamp01(value);
+			if (mValue != before && started && gameObject.activeInHierarchy) EventDelegate.Execute(onChange);
+		}
+	}
+
+	/// <summary>A slider fires onChange once when it starts.</summary>
+	void Start() {
+		EventDelegate.Execute(onChange);
 	}
 
 	/// <summary>The player dragging the thumb: sets the value and fires onChange.</summary>
 	public void Set(float v) {
-		value = v;
+		mValue = Mathf.Clamp01(v);
 		EventDelegate.Execute(onChange);
 	}
 }

@@ -51,6 +51,20 @@ public class StartTests
 		Assert.Equal("popup_switch_bg_off", Play.Get<UISprite>("Vibration").spriteName);
 		Assert.Equal(0, PlayerPrefs.GetInt("option_vibration", 1));
 		Assert.False(Play.Get<UIKeyBinding>("QuitButton").enabled);
+		// The sound switch from the defaults: off, then on again, the sliders following it.
+		Play.Do("send Option OnSound");
+		Assert.Equal("popup_switch_bg_off", Play.Get<UISprite>("Sound").spriteName);
+		Assert.Equal("popup_switch_off", Play.Get<UISprite>("BGMSwitch").spriteName);
+		Assert.Equal("popup_switch_off", Play.Get<UISprite>("EffectSwitch").spriteName);
+		Assert.Equal(0f, Play.Get<UISlider>("BGM").value + Play.Get<UISlider>("Effect").value);
+		Assert.False(DeviceSound.Instance.Enable);
+		Play.Do("send Option OnSound");
+		Assert.Equal("popup_switch_bg_on", Play.Get<UISprite>("Sound").spriteName);
+		Assert.Equal("popup_switch_on", Play.Get<UISprite>("BGMSwitch").spriteName);
+		Assert.Equal("popup_switch_on", Play.Get<UISprite>("EffectSwitch").spriteName);
+		Assert.Equal(0.5f, Play.Get<UISlider>("BGM").value);
+		Assert.Equal(0.8f, Play.Get<UISlider>("Effect").value);
+		Assert.True(DeviceSound.Instance.Enable);
 		Play.Do("value BGM 0.3");
 		Assert.Equal(0.3f, DeviceSound.Instance.BGM, 3);
 		Assert.Equal("popup_switch_on", Play.Get<UISprite>("BGMSwitch").spriteName);
@@ -62,8 +76,6 @@ public class StartTests
 		Play.Do("value Effect 0.5");
 		Assert.Equal("popup_switch_bg_on", Play.Get<UISprite>("Sound").spriteName);
 		Assert.True(DeviceSound.Instance.Enable);
-		Play.Do("send Option OnSound");
-		Assert.Equal("popup_switch_on", Play.Get<UISprite>("EffectSwitch").spriteName);
 		Play.Do("send Option OnBack");
 		Assert.Equal("menu", Application.loadedLevelName);
 		Assert.True(Play.Get<UIKeyBinding>("QuitButton").enabled);
