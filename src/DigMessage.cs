@@ -75,13 +75,14 @@ public class DigMessage : MonoBehaviour
   // Update is called once per frame
   void Update () 
   {
-    // Nothing runs until the first step sets axis; case 24 sets it to null again, which pauses
-    // checks until the next event.
+    // Nothing runs until the first step sets axis; cases 24 and 33 set it to null again, which
+    // pauses checks until the next event or step.
     if (axis == null)
     {
       return;
     }
-    if (!Diging.tutorial)
+    // A driving foul (1000) ends the tutorial, so no recovery rule may resume it.
+    if (!Diging.tutorial || state == 1000)
     {
       return;
     }
@@ -91,6 +92,7 @@ public class DigMessage : MonoBehaviour
     bodyAngle = diging.body.angle;
 
     int maxComplete = 0;
+    List<AXIS> checking = axis;
 
     // Several joints may complete on the same frame, but maxComplete counts only those complete at
     // the start of the loop, so the step advances one frame later.
@@ -120,9 +122,13 @@ public class DigMessage : MonoBehaviour
       {
         label.text = " ";
       }
-      // Runs once per incomplete axis each frame, so its state jumps can fire several times per
-      // frame and replace axis mid-loop; the loop re-reads axis.Count each pass.
+      // Runs once per incomplete axis each frame; a rule that replaces axis ends this frame's
+      // check, so the new targets are counted from the next frame.
       GuideCaution();
+      if (axis != checking)
+      {
+        return;
+      }
     }
     if( maxComplete >= axis.Count)  
     {
@@ -203,8 +209,8 @@ public class DigMessage : MonoBehaviour
       axis.Add(AXIS.Create(diging.upper, -8));
       EnableRage();
     }
-    // Matches every frame from 24 up to 1000 whenever the body is not past -180, so it also
-    // overrides the finished and fouled states.
+    // Matches every frame from 24 on whenever the body is not past -180; the fouled state never
+    // gets here, and the finished one has no targets left to check.
     if (state >= 24 && bodyAngle > -180)
     {
       SetMessage("[00ff00]작업영역으로 이동해주세요.[-]");
@@ -448,9 +454,9 @@ public class DigMessage : MonoBehaviour
         if (upperAngle >= -13)
         {
           GuideSound("DigGuide/Guide_002", true);
-          // Index is score/20, so scores 0-19 pick the first label, 20-39 the second, 40-59 the
-          // third; 60 or more runs past the three entries.
-          SetMessage(str[score_.score / 20] + "\n[00ff00]첫번째[-], 붐을 올려 주세요.");
+          // Index is score/20, so scores 0-19 pick the first label, 20-39 the second, 40 or more
+          // the third.
+          SetMessage(str[Mathf.Min(score_.score / 20, str.Length - 1)] + "\n[00ff00]첫번째[-], 붐을 올려 주세요.");
         }
         else
         {
@@ -459,7 +465,7 @@ public class DigMessage : MonoBehaviour
             audio_.clip = Resources.Load("DigGuide/Guide_002_d") as AudioClip;
             audio_.Play();
           }
-          SetMessage(str[score_.score / 20] + "\n[00ff00]첫번째[-], 붐을 내려 주세요.");
+          SetMessage(str[Mathf.Min(score_.score / 20, str.Length - 1)] + "\n[00ff00]첫번째[-], 붐을 내려 주세요.");
         }
         axis = new List<AXIS>();
         axis.Add( AXIS.Create( diging.upper, -10 ) );
@@ -784,7 +790,9 @@ public class DigMessage : MonoBehaviour
         {
           ranges[i].gameObject.SetActive(false);
         }
-        // Delay lets the closing message show before state 34 opens the map tutorial.
+        // Delay lets the closing message show before state 34 opens the map tutorial; no targets
+        // are left, so Update cannot move on before it.
+        axis = null;
         Invoke("NextState", 1.5f);
         break;
 

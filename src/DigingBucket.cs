@@ -43,6 +43,7 @@ public class DigingBucket : MonoBehaviour
     private bool dropFlatFinish;
     private bool forepush;
     private int shovelingCount;
+    private bool soilDropped;
 
     public Diging diging;
     public DigingShake digingShake;
@@ -277,6 +278,7 @@ public class DigingBucket : MonoBehaviour
         {
             shoveling = false;
             pouringValue = 0f;
+            soilDropped = false;
             reciever.SendMessage("OnFailExit");
         }
 
@@ -383,7 +385,7 @@ public class DigingBucket : MonoBehaviour
                 if (cubeDelay <= 0)
                 {
                     Instantiate(cube,
-                                 new Vector3(Random.Range(0f, 6f), particeSoil.transform.position.y,
+                                 new Vector3(particeSoil.transform.position.x + Random.Range(0f, 6f), particeSoil.transform.position.y,
                                              particeSoil.transform.position.z),
                                  Quaternion.identity);
                     cubeDelay = CUBE_DELAY;
@@ -446,8 +448,10 @@ public class DigingBucket : MonoBehaviour
                     }
 				}
 
-                if (hit.collider.tag == "DIG_AREA_1" && soil.time >= 0.1f)
+                // Soil dropped outside the drop zone counts once per load.
+                if (hit.collider.tag == "DIG_AREA_1" && soil.time >= 0.1f && !soilDropped)
                 {
+                    soilDropped = true;
                     shovelingCount++;
                     reciever.SendMessage("OnFail", 10);
                 }

@@ -157,9 +157,8 @@ public class digMap : MonoBehaviour
         {
             digingWarning.On();
             foulTime += Time.deltaTime;
-            // Not reset after firing, so while the foul lasts a new ShowMessage(12) starts every
-            // frame.
-            if (3 <= foulTime)
+            // Fires on the frame that foulTime reaches 3 s, so one stay gives one penalty.
+            if (3 <= foulTime && 3 > foulTime - Time.deltaTime)
                 StartCoroutine(ShowMessage(12));
         }
 

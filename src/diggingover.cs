@@ -18,7 +18,7 @@ public class diggingover : MonoBehaviour
     {
         _temp = transform.position;
         // Lerp clamps t to 1, so the height stays at -15 for the rest of the loop.
-        _temp.y = Mathf.Lerp(_position.y, -15f, morph.animtime * invEndTime);
+        _temp.y = Mathf.Lerp(_position.y, -15f, morph.looptime > 0 ? morph.animtime * invEndTime : 1);
         transform.position = _temp;
     }
 }

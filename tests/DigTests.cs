@@ -47,6 +47,7 @@ public class DigTests
 	}
 	static bool Active(string name) { return Build.Find(name).activeInHierarchy; }
 	static string Prompt() { return Play.Text("Prompt(Clone)"); }
+	static int Whistles() { return Play.Output.Split("sound: whistle").Length - 1; }
 
 	[Fact]
 	public void DigTestIsPlayedWithKeysToThePerfectPass()
@@ -192,6 +193,10 @@ public class DigTests
 		map = Course(true);
 		Play.Do("send Map OnFail 12\nwait 3.6");
 		Assert.False(Active("Result") || Active("Message"));
+		// Three seconds in a foul zone give one exit penalty, however long the stay.
+		int whistles = Whistles();
+		Play.Do("send Map OnFoulEnter\nwait 4\nsend Map OnFoulExit");
+		Assert.Equal(whistles + 1, Whistles());
 		Play.Do("send Map OnEnd");
 		Assert.Equal("dig_mode", Application.loadedLevelName);
 	}
@@ -234,6 +239,17 @@ public class DigTests
 		map = Course(false);
 		Pose(-183, -6, -15, -95);
 		Assert.Equal(7, map.test_result_index);
+		// A full bucket poured over the ground beside the swing: one soil-dropped fault for the load.
+		map = Course(false);
+		Pose(0, -10, -40, -80);
+		Pose(0, 0, -40, -80);
+		Pose(0, 0, -30, 20);
+		Pose(-60, -37, -30, 20);
+		int whistles = Whistles();
+		Pose(-60, -37, -30, -80);
+		Play.Do("wait 1");
+		Assert.Equal(10, map.test_result_index);
+		Assert.Equal(whistles + 1, Whistles());
 	}
 
 	[Fact]
@@ -242,6 +258,12 @@ public class DigTests
 		Course(true);
 		DigMessage guide = Play.Get<DigMessage>("DigMessage");
 		Assert.Equal(2, guide.state);
+		// Past three digs the dig count shown stays at the third.
+		Play.Get<DigingBucket>("Bucket").score = 60;
+		GameEvent.notify(GameEvent.TAG.NONE);
+		Play.Do("wait 0.02");
+		Assert.StartsWith("세번째 굴삭!", Prompt());
+		Play.Get<DigingBucket>("Bucket").score = 0;
 		Pose(0, -9, 0, 0);
 		Assert.Equal(5, guide.state);
 		Assert.Equal("[00ff00]두번째[-], 암을 밀어 주세요.", Prompt());
@@ -258,5 +280,19 @@ public class DigTests
 		Pose(-15, -9, -40, 0);
 		Assert.Equal(4, guide.state);
 		Assert.StartsWith("[ff0000]가이드이탈 이동할 흙량이 부족합니다.[-]", Prompt());
+		// Boom raised at step 10 with the bucket closed but the arm not pulled: the recovery's own target holds.
+		Course(true);
+		guide = Play.Get<DigMessage>("DigMessage");
+		Pose(0, -9, 0, 0);
+		Pose(0, -9, -40, -80);
+		Pose(0, 0, -40, -80);
+		Pose(0, 0, -40, 20);
+		Assert.Equal(10, guide.state);
+		Pose(0, -10, -40, 20);
+		Assert.Equal(8, guide.state);
+		// A driving foul ends the guide: no recovery rule brings it back.
+		GameEvent.notify(GameEvent.TAG.DRIVE_FOUL_CONE);
+		Pose(0, -10, -40, 20);
+		Assert.Equal(1000, guide.state);
 	}
 }
