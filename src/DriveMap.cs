@@ -130,9 +130,11 @@ public class DriveMap : MonoBehaviour
 	}
 	
 	private void OnStartPointEnter(GameObject obj){
-		// Only the first wheel to enter counts; the switch to CENTER rebuilds the wheel map, so
-		// this flag is set on the new map.
+		// Only the first wheel to enter counts; its flag is set on the READY map, which the switch
+		// to CENTER then rebuilds, so the centre point must still be reached.
 		if(STATE.READY != State) return;
+		
+		wheels[obj.name] = true;
 		
 		State = STATE.CENTER;
 		
@@ -140,8 +142,6 @@ public class DriveMap : MonoBehaviour
 		
 		// Moves the tutorial on to the camera step if it had not got there yet.
 		if(guide.state <= 5)	guide.state = 6;
-		
-		wheels[obj.name] = true;
 	}
 	
 	private void OnStartPointExit(GameObject obj){
@@ -424,8 +424,9 @@ public class DriveMap : MonoBehaviour
 	void UpdateLaptime(){
 		if(Driving.tutorial)	return;
 
-		// Clamped to zero so the clock shows 00:00:00 and the timeout message repeats each frame.
-		if(0f >= _laptime)
+		// Clamped to zero so the clock shows 00:00:00; the timeout message is started once, as the
+		// run then fails.
+		if(0f >= _laptime && STATE.FAIL != State)
 		{
 			_laptime = 0f;
 			StartCoroutine(ShowMessage(2));
@@ -492,8 +493,8 @@ public class DriveMap : MonoBehaviour
 			yield return new WaitForSeconds(0.1f);
 		}
 
-		// In the test every message except 3 (stop line passed, a deduction) fails the run.
-		if (!Driving.tutorial && index != 3) {
+		// In the test every message except 3 (stop line passed, a deduction) fails the run, once.
+		if (!Driving.tutorial && index != 3 && STATE.FAIL != State) {
 			State = STATE.FAIL;
 		}
 

@@ -61,11 +61,11 @@ public class DriveMessage : MonoBehaviour
 	void Update () {
 
 		if(!Driving.tutorial){
-			// Setting -1 first stops the intro from replaying each frame; ResetMessage then raises
-			// it to 0 after 5 s.
+			// Setting -2 first stops the intro from replaying; ResetMessage raises it to -1 after
+			// 5 s, so it plays once.
 			if(0 == state)
 			{
-				state = -1;
+				state = -2;
 				guidement = Resources.Load ("DriveTest/02") as AudioClip;
 				NGUITools.PlaySound(guidement,DeviceSound.Instance.Effect);
 				SetMessage("앞바퀴가 출발선을 통과하면 시험이 시작됩니다.");
@@ -374,8 +374,8 @@ public class DriveMessage : MonoBehaviour
 				else	
 				{
 					GuideSound("DriveGuide/015",true);
-					ShowGuide((int)GUIDE.HANDLE);
 					ShowGuide((int)GUIDE.CAMERA_CENTER);
+					ShowGuide((int)GUIDE.HANDLE);
 					SetMessage("[00ff00]TIP:[-] 핸들을 [ff0000]우측으로 반이상[-] 돌려주세요.");
 					
 					state ++;
@@ -412,11 +412,12 @@ public class DriveMessage : MonoBehaviour
 				ShowGuide((int)GUIDE.PEDAL_ACCEL);				
 			}
 			
-			// Reaching the finish zone before pressing accel jumps ahead to step 26.
+			// Reaching the finish zone before pressing accel jumps ahead to step 26, whose timer
+			// moves on to 27.
 			if(GameEvent.TAG.DRIVE_FINISH_CAUTION == tag)
 			{
 				state = 26;
-				
+				Invoke ("ResetMessage",5.0f);
 			}
 			break;
 		

@@ -30,6 +30,7 @@ public class DriveTests
 		return Play.Get<DriveMap>("Map");
 	}
 	static string Message() { return Play.Text("Message/Text"); }
+	static int Count(string heard) { return Play.Output.Split(heard).Length - 1; }
 	static string Guide() { return Play.Get<UILabel>("GuideText(Clone)").text; }
 	static bool Active(string name) { return Build.Find(name).activeInHierarchy; }
 	static bool Lamp(string name) { return Play.Get<UIToggle>(name).value; }
@@ -87,6 +88,9 @@ public class DriveTests
 		Play.Do(Back + Finish);
 		Assert.Equal(DriveMap.STATE.FINISH, map.State);
 		Assert.Equal("콘 충돌: 0회", Play.Text("SummaryText"));
+		// Backed into the finish zone before the rear camera step: the guide catches up on its timer.
+		Course("OnBackPractice", Back.Replace("send View OnSwitchRear\n", "") + Finish);
+		Assert.Equal("수고하셨습니다.", Guide());
 	}
 
 	[Fact]
@@ -161,6 +165,9 @@ public class DriveTests
 		Assert.Equal(DriveMap.STATE.CENTER, map.State);
 		Assert.True(Lamp("StartLamp") && !Lamp("CenterLamp"));
 		Assert.Equal("01:58:", Play.Text("LapTime").Substring(0, 6));
+		// The same with the front-left wheel first over the start line: the centre line is still to reach.
+		map = Course("OnTest", "send Driving OnGearD\nsend Driving OnHandle 1.0\npress Accel 0 0\nwait 0.3\nsend Driving OnHandle 0.0\nwait 2\n" + Stop);
+		Assert.Equal(DriveMap.STATE.CENTER, map.State);
 		// Over the centre line without stopping: a deduction, not a fail, and on to the end zone.
 		map = Course("OnTest", "send Driving OnGearD\npress Accel 0 0\nwait 4.5\n" + Jog("-1.0", "1.0") + "wait 4");
 		Assert.Equal(DriveMap.STATE.END, map.State);
@@ -182,6 +189,7 @@ public class DriveTests
 		Assert.True(map.MiniCam.activeSelf && Active("MiniView") && !Active("Result"));
 		Play.Do("wait 3");
 		Assert.True(Active("Fail") && !Active("Pass"));
+		Assert.Equal(1, Count("sound: whistle"));
 		Assert.Equal("[ff0000]불합격[-]", Play.Text("ResultText"));
 		Dictionary<string, string> fouls = new Dictionary<string, string>
 		{
@@ -197,6 +205,10 @@ public class DriveTests
 			Assert.Contains(foul.Value, Message());
 		}
 		Assert.Equal("00:00:00", Play.Text("LapTime"));
+		// The time-out fails the run once: one whistle, and the clock stops there.
+		Play.Do("wait 3");
+		Assert.Equal(1, Count("sound: whistle"));
+		Assert.Equal(1, Count("sound: 005"));
 		// In the practice leaving the course only warns, and the reset panel follows.
 		map = Course("OnPractice", "send Driving OnGearR\npress Accel 0 0\nwait 3");
 		Assert.NotEqual(DriveMap.STATE.FAIL, map.State);
@@ -208,12 +220,13 @@ public class DriveTests
 	}
 
 	[Fact]
-	public void DriveMessageStepsRepeatTheIntroSkipTheCameraAndFollowTheGuideSwitch()
+	public void DriveMessageStepsPlayTheIntroOnceSkipTheCameraAndFollowTheGuideSwitch()
 	{
-		// The test's intro repeats every 5 s until the start line.
-		Course("OnTest", "wait 10.1");
-		Assert.Equal(3, Play.Output.Split("sound: 02 ").Length - 1);
+		// The test's intro plays once, though the start line is not crossed yet.
+		Course("OnTest", "wait 4");
 		Assert.Equal("앞바퀴가 출발선을 통과하면 시험이 시작됩니다.", Guide());
+		Play.Do("wait 6.1");
+		Assert.Equal(1, Count("sound: 02 "));
 		// With the front camera already on, turning the handle skips the camera step.
 		Course("OnPractice", "wait 1.5\nsend View OnSwitchFront\nsend Driving OnGearD\nsend Driving OnHandle 1.0");
 		DriveMessage guide = Play.Get<DriveMessage>("Guide");
