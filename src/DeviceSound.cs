@@ -37,8 +37,8 @@ public class DeviceSound : MonoBehaviour
 			TimePause = !TimePause;
 		}
 
-		// Overwrites Option.Instance.Sound every frame, so the sound setting always mirrors the
-		// pause state, and pausing mutes both sources.
+		// Pausing turns Option.Instance.Sound off, which mutes both sources; otherwise it follows
+		// the listener, which keeps the player's sound setting.
 		if (TimePause)
 		{
 			Time.timeScale = 0;
@@ -47,7 +47,7 @@ public class DeviceSound : MonoBehaviour
 		else
 		{
 			Time.timeScale = 1;
-			Option.Instance.Sound = true;
+			Option.Instance.Sound = Enable;
 		}
 		
 		if (Option.Instance.Sound)

@@ -10,9 +10,9 @@ public class DeviceVibrate : MonoBehaviour
 	private float	time = 1;
 	private float	delay = 0;
 	/// <summary>
-	/// Starts true so the first Off really cancels, and On vibrates only after an Off.
+	/// True while a pulse runs, so On vibrates only when none does and Off cancels only a running one.
 	/// </summary>
-	private bool	play = true;
+	private bool	play = false;
 	
 	void OnDestroy() { Off(); }
 	void OnApplicationFocus(bool focus) { if (false == focus) Off(); }

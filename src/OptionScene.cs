@@ -67,19 +67,20 @@ public class OptionScene : MonoBehaviour {
 
 	public void OnSound()
 	{
+		// Off zeroes both sliders; on restores the default levels.
 		if(Option.Instance.Sound)
 		{
 			DeviceSound.Instance.Enable = false;
 			Option.Instance.Sound = false;
-			_slider.value = 0.5f;
-			_slider2.value = 0.8f;
+			_slider.value = 0;
+			_slider2.value = 0;
 		}
-		if(!Option.Instance.Sound)
+		else
 		{
 			DeviceSound.Instance.Enable = true;
 			Option.Instance.Sound = true;
-			_slider.value = 0;
-			_slider2.value = 0;
+			_slider.value = 0.5f;
+			_slider2.value = 0.8f;
 		}
 	
 		// The master switch follows Sound, and the BGM and effect switches take the same state.

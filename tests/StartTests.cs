@@ -52,7 +52,9 @@ public class StartTests
 		Assert.Equal(0, PlayerPrefs.GetInt("option_vibration", 1));
 		Assert.False(Play.Get<UIKeyBinding>("QuitButton").enabled);
 		// The sound switch from the defaults: off, then on again, the sliders following it.
-		Play.Do("send Option OnSound");
+		Play.Do("send Option OnSound\nwait 0.1");
+		Assert.False(Option.Instance.Sound);
+		Assert.Equal(0, PlayerPrefs.GetInt("option_sound", 1));
 		Assert.Equal("popup_switch_bg_off", Play.Get<UISprite>("Sound").spriteName);
 		Assert.Equal("popup_switch_off", Play.Get<UISprite>("BGMSwitch").spriteName);
 		Assert.Equal("popup_switch_off", Play.Get<UISprite>("EffectSwitch").spriteName);
@@ -126,7 +128,8 @@ public class StartTests
 		Assert.Equal(0f, DeviceSound.Instance.source_bgm.volume);
 		Play.Do("key Space 0.02");
 		Assert.Equal(1f, Time.timeScale);
-		// The pulse goes on after a first cancel, and focus loss cancels a running one.
+		Assert.Equal(0.5f, DeviceSound.Instance.source_bgm.volume);
+		// A pulse goes on and off, and focus loss cancels a running one.
 		Play.Do("send Menu OnVibration\nwait 0.2\nsend Menu OnVibration\nfocus 0");
 		Assert.EndsWith("vibrate: cancel\nvibrate: 100 ms\nvibrate: cancel\n", Play.Output.Replace("\r", ""));
 		Option.Instance.Vibration = false;
