@@ -81,7 +81,7 @@ public class DeviceSound : MonoBehaviour
 		source_effect.PlayOneShot(clip, volume);
 	}
 	
-	public void	AudioPuase()
+	public void	AudioPause()
 	{
 		if (!Option.Instance.Sound)
 			return;

@@ -16,7 +16,7 @@ public class DigMessage : MonoBehaviour
 	public GameObject tutorial;
   public digMap Map;
 
-	AudioClip alram ;
+	AudioClip alarm ;
 
 	/// <summary>
 	/// One tutorial target: the joint to watch, its goal angle, and whether it has been reached
@@ -60,7 +60,7 @@ public class DigMessage : MonoBehaviour
   void  Start () 
   {
     LiteMode = PlayerPrefs.GetInt("LiteMode");
-    alram	= Resources.Load( "띠롱" ) as AudioClip;
+    alarm	= Resources.Load( "띠롱" ) as AudioClip;
     bucket = GameObject.Find("Bucket").GetComponent<DigingBucket>();
 	}
   List<AXIS>	axis; 
@@ -109,7 +109,7 @@ public class DigMessage : MonoBehaviour
       if( 1.5f >= Mathf.Abs(different) )
       {
         axis[i].complete = true;
-        NGUITools.PlaySound( alram ,DeviceSound.Instance.Effect);
+        NGUITools.PlaySound( alarm ,DeviceSound.Instance.Effect);
       }
       // A gap of 190 degrees or more is taken to mean the joint went the long way round, so a
       // warning replaces the blank label.
@@ -179,7 +179,7 @@ public class DigMessage : MonoBehaviour
       state = state+2;
       axis = new List<AXIS>();
       axis.Add(AXIS.Create(diging.upper, 0));
-      EnableRage();
+      EnableRange();
     }
 
     // Any state below 10 with soil time at or below 0.5 jumps straight to 12 and raises
@@ -197,7 +197,7 @@ public class DigMessage : MonoBehaviour
 
       axis = new List<AXIS>();
       axis.Add(AXIS.Create( diging.upper,      0 + (score_.score/10)));
-      EnableRage();
+      EnableRange();
     }
     if (stateflat && upperAngle < -10)
     {
@@ -207,7 +207,7 @@ public class DigMessage : MonoBehaviour
 
       axis = new List<AXIS>();
       axis.Add(AXIS.Create(diging.upper, -8));
-      EnableRage();
+      EnableRange();
     }
     // Matches every frame from 24 on whenever the body is not past -180; the fouled state never
     // gets here, and the finished one has no targets left to check.
@@ -218,7 +218,7 @@ public class DigMessage : MonoBehaviour
 
       axis = new List<AXIS>();
       axis.Add(AXIS.Create(diging.body, -180));
-      EnableRage();
+      EnableRange();
     }
   
     if (bodyAngle > 10 && state <= 15)
@@ -228,7 +228,7 @@ public class DigMessage : MonoBehaviour
 
       axis = new List<AXIS>();
       axis.Add(AXIS.Create(diging.body, -3));
-      EnableRage();
+      EnableRange();
     }
     if (bodyAngle < -14f && state == 2 && bucket.soil.time > 0.6f)
     {
@@ -237,7 +237,7 @@ public class DigMessage : MonoBehaviour
 
       axis = new List<AXIS>();
       axis.Add(AXIS.Create(diging.body, 0));
-      EnableRage();
+      EnableRange();
     }
 
     if (bodyAngle < -14f && state == 5 && bucket.soil.time > 0.6f)
@@ -248,7 +248,7 @@ public class DigMessage : MonoBehaviour
 
       axis = new List<AXIS>();
       axis.Add(AXIS.Create(diging.body, 0));
-      EnableRage();
+      EnableRange();
     }
 
     if (bodyAngle < -14f && state == 6 && bucket.soil.time > 0.6f)
@@ -259,7 +259,7 @@ public class DigMessage : MonoBehaviour
 
       axis = new List<AXIS>();
       axis.Add(AXIS.Create(diging.body, 0));
-      EnableRage();
+      EnableRange();
     }
     if (bodyAngle < -14f && state == 8 && bucket.soil.time > 0.6f)
     {
@@ -268,7 +268,7 @@ public class DigMessage : MonoBehaviour
 
       axis = new List<AXIS>();
       axis.Add(AXIS.Create(diging.body, 0));
-      EnableRage();
+      EnableRange();
     }
 
     if (bodyAngle < -10 && state == 13)
@@ -286,7 +286,7 @@ public class DigMessage : MonoBehaviour
 
         axis = new List<AXIS>();
         axis.Add(AXIS.Create(diging.body, -183));
-        EnableRage();
+        EnableRange();
       }
     }
 
@@ -297,7 +297,7 @@ public class DigMessage : MonoBehaviour
 
       axis = new List<AXIS>();
       axis.Add(AXIS.Create(diging.body, 0));
-      EnableRage();
+      EnableRange();
     }
 
     if (bodyAngle < -14f && state == 17 && bucket.soil.time > 0.6f)
@@ -324,7 +324,7 @@ public class DigMessage : MonoBehaviour
           state = state + 2;
           axis = new List<AXIS>();
           axis.Add(AXIS.Create(diging.body, 0));
-          EnableRage();
+          EnableRange();
         }
       }
       else
@@ -337,7 +337,7 @@ public class DigMessage : MonoBehaviour
           axis.Add(AXIS.Create(diging.upper, -37));
           axis.Add(AXIS.Create(diging.fore, -35));
           axis.Add(AXIS.Create(diging.bucket, 20));
-          EnableRage();
+          EnableRange();
       }
     }
 
@@ -355,7 +355,7 @@ public class DigMessage : MonoBehaviour
 
       axis = new List<AXIS>();
       axis.Add(AXIS.Create(diging.body, 0));
-      EnableRage();
+      EnableRange();
       print("설마중첩");
     }
 
@@ -436,7 +436,7 @@ public class DigMessage : MonoBehaviour
           SetMessage( "굴삭모드 연습을 시작하겠습니다." );
           state++;
           Invoke("NextState", 5.0f);
-          EnableRage();
+          EnableRange();
         }
         break;
 
@@ -469,7 +469,7 @@ public class DigMessage : MonoBehaviour
         }
         axis = new List<AXIS>();
         axis.Add( AXIS.Create( diging.upper, -10 ) );
-        EnableRage();
+        EnableRange();
         break;
 
       case 3:
@@ -493,7 +493,7 @@ public class DigMessage : MonoBehaviour
         state++;
         axis = new List<AXIS>();
         axis.Add(AXIS.Create(diging.fore, -40));
-        EnableRage();
+        EnableRange();
         break;
 
       case 5:
@@ -513,7 +513,7 @@ public class DigMessage : MonoBehaviour
         
         axis = new List<AXIS>();
         axis.Add(AXIS.Create(diging.bucket, -80));
-        EnableRage();
+        EnableRange();
         break;
 
       case 7:
@@ -537,7 +537,7 @@ public class DigMessage : MonoBehaviour
           // Boom target rises with score: score 40 gives 40/8 = 5 degrees. Integer division, so 7
           // gives 0.
           axis.Add(AXIS.Create( diging.upper,      0 + (score_.score/8)));
-          EnableRage();
+          EnableRange();
         }
         break;
 
@@ -562,7 +562,7 @@ public class DigMessage : MonoBehaviour
             axis = new List<AXIS>();
             axis.Add(AXIS.Create(diging.bucket, 20));
           }
-          EnableRage();
+          EnableRange();
         }
         break;
 
@@ -579,7 +579,7 @@ public class DigMessage : MonoBehaviour
 
           axis = new List<AXIS>();
           axis.Add(AXIS.Create(diging.upper, -37));
-          EnableRage();
+          EnableRange();
         }
         else if (bucket.soil.time <= 0.6f)
         {
@@ -589,7 +589,7 @@ public class DigMessage : MonoBehaviour
 
           axis = new List<AXIS>();
           axis.Add(AXIS.Create(diging.upper, -37));
-          EnableRage();
+          EnableRange();
         }
         else
         {
@@ -599,7 +599,7 @@ public class DigMessage : MonoBehaviour
           axis = new List<AXIS>();
           // Recovery here uses score/10, unlike case 8 which uses score/8: score 40 gives 4 here.
           axis.Add(AXIS.Create(diging.upper, 0 + (score_.score / 10)));
-          EnableRage();
+          EnableRange();
         }
 
         break;
@@ -616,7 +616,7 @@ public class DigMessage : MonoBehaviour
           state = 6;
           axis = new List<AXIS>();
           axis.Add(AXIS.Create(diging.bucket, -100));
-          EnableRage();
+          EnableRange();
         }
         else
         {
@@ -626,7 +626,7 @@ public class DigMessage : MonoBehaviour
 
           axis = new List<AXIS>();
           axis.Add(AXIS.Create(diging.body, -183));
-          EnableRage();
+          EnableRange();
         }      
         break;
 
@@ -640,7 +640,7 @@ public class DigMessage : MonoBehaviour
 
         axis = new List<AXIS>();
         axis.Add(AXIS.Create(diging.upper, -20));
-        EnableRage();
+        EnableRange();
         // PlayerPrefs value 1 turns on lite mode, which opens the map tutorial and panel at this
         // step.
         if (LiteMode.Equals(1))
@@ -663,7 +663,7 @@ public class DigMessage : MonoBehaviour
           axis = new List<AXIS>();
           axis.Add(AXIS.Create(diging.fore, -45));
           axis.Add(AXIS.Create(diging.bucket, -80));
-          EnableRage();
+          EnableRange();
         }
         else
         {
@@ -671,7 +671,7 @@ public class DigMessage : MonoBehaviour
           state = 2;
           axis = new List<AXIS>();
           axis.Add(AXIS.Create(diging.body, -2));
-          EnableRage();
+          EnableRange();
         }
         break;
 
@@ -687,7 +687,7 @@ public class DigMessage : MonoBehaviour
         axis.Add(AXIS.Create(diging.upper, -37));
         axis.Add(AXIS.Create(diging.fore, -35));
         axis.Add(AXIS.Create(diging.bucket, 20));
-        EnableRage();
+        EnableRange();
         break;
         
       case 21:
@@ -698,7 +698,7 @@ public class DigMessage : MonoBehaviour
         SetMessage("[00ff00]열한번째[-],\n 캐빈을 오른쪽으로 회전해 주세요.");
         axis = new List<AXIS>();
         axis.Add(AXIS.Create(diging.body, 0));
-        EnableRage();
+        EnableRange();
         break;
 
       case 23:
@@ -713,10 +713,10 @@ public class DigMessage : MonoBehaviour
           SetMessage("네번째 굴삭! \n같은 방법으로 1번 더 하세요.");
           state++;
           Invoke("ResetMessage", 3f);
-          // A null axis both pauses Update's checks and, through EnableRage, hides every range
+          // A null axis both pauses Update's checks and, through EnableRange, hides every range
           // indicator.
           axis = null;
-          EnableRage();
+          EnableRange();
         }
         else
         {
@@ -735,7 +735,7 @@ public class DigMessage : MonoBehaviour
           axis.Add(AXIS.Create(diging.upper, -6));
           axis.Add(AXIS.Create(diging.fore, -15));
           axis.Add(AXIS.Create(diging.bucket, -95));
-          EnableRage();
+          EnableRange();
         }
         break;
 
@@ -750,7 +750,7 @@ public class DigMessage : MonoBehaviour
 
         axis = new List<AXIS>();
         axis.Add(AXIS.Create(diging.fore, -42));
-        EnableRage();
+        EnableRange();
         break;
 
       case 28:
@@ -763,7 +763,7 @@ public class DigMessage : MonoBehaviour
         axis = new List<AXIS>();
         axis.Add(AXIS.Create(diging.upper, -18));
         axis.Add(AXIS.Create(diging.fore, -30));
-        EnableRage();
+        EnableRange();
         stateflat = false;
         break;
 
@@ -777,7 +777,7 @@ public class DigMessage : MonoBehaviour
 
         axis = new List<AXIS>();
         axis.Add(AXIS.Create(diging.upper, -2));
-        EnableRage();
+        EnableRange();
         break;
 
       case 32:
@@ -816,7 +816,7 @@ public class DigMessage : MonoBehaviour
   /// Binds the first axis.Count range widgets to the targets and hides the rest; more than
   /// ranges.Length targets would throw.
   /// </summary>
-  void EnableRage()
+  void EnableRange()
   {
     int count = 0;
     if( null != axis )

@@ -177,9 +177,9 @@ public class Diging : MonoBehaviour
     }
   }
  
-  void uppermax(int socre)
+  void uppermax(int score)
   {
-    switch (socre)
+    switch (score)
     {
       case 0:
         break;

@@ -58,7 +58,7 @@ public class DigingBucket : MonoBehaviour
 	private float bucketangle;
 	private float foreangle;
     private float dist;
-    private bool angle;
+    private bool overloaded;
 
     /// <summary>
     /// Angle between world up and the bucket's forward axis; above 100 degrees counts as a
@@ -137,7 +137,7 @@ public class DigingBucket : MonoBehaviour
             else
             forespeed = false;
 
-            if (angle)
+            if (overloaded)
             {
                 // While the over-trigger is held, changing either joint by a whole degree from the
                 // recorded pose reports fault 8 every frame.
@@ -183,12 +183,12 @@ public class DigingBucket : MonoBehaviour
 
 		else if (other.tag == "DIG_OVER")
 		{
-            if (!angle)
+            if (!overloaded)
  			{
  				bucketangle = diging.bucket.angle;
  				foreangle = diging.fore.angle;
-                angle = true;
-                // Counted once per entry because angle stays true until the over-trigger exits.
+                overloaded = true;
+                // Counted once per entry because overloaded stays true until the over-trigger exits.
                 int_foul_overload++;
  			}
 		}
@@ -307,7 +307,7 @@ public class DigingBucket : MonoBehaviour
         }
 		else if (other.tag == "DIG_OVER")
 		{
-			angle = false;
+			overloaded = false;
 		}
     }
 
@@ -348,19 +348,19 @@ public class DigingBucket : MonoBehaviour
             float diffFore = 0.1f * (diging.fore.angle - shovelingForeX);
             // With the default 55..120 range, each degree past 55 lowers spoon by 1.2/65, so spoon
             // hits 0 at about 109 degrees.
-            float zz_1 = 1.2f / (shovelingRange.y - shovelingRange.x);
-            float spoon = 1f - Mathf.Clamp01((Angle - shovelingRange.x) * zz_1);
+            float spoonScale = 1.2f / (shovelingRange.y - shovelingRange.x);
+            float spoon = 1f - Mathf.Clamp01((Angle - shovelingRange.x) * spoonScale);
 
             distance = _transform.position - sourcePosition.position;
             // Depth factor: 1 when the bucket is at most shovelingRange.z above the source,
             // falling to 0 at twice that height.
-            float tlqkf = 1f - Mathf.Clamp01((distance.y - shovelingRange.z) * (1f / shovelingRange.z));
+            float depthFactor = 1f - Mathf.Clamp01((distance.y - shovelingRange.z) * (1f / shovelingRange.z));
             if (diffFore > 0.3f)
             {
                 soil.time = Mathf.Min(soil.time, 1f - (spoon * diffFore));
             }
             // Min keeps filling monotonic; soil.time can only drop while shoveling.
-            soil.time = Mathf.Min(soil.time, 1f - (tlqkf * spoon));
+            soil.time = Mathf.Min(soil.time, 1f - (depthFactor * spoon));
             // Digging morph advances a quarter of DROP_ANIMATETIME as the bucket goes from empty
             // to full.
             digging.SetAnimTime(diggingTime + (1f - soil.time) * 0.25f * DROP_ANIMATETIME);
@@ -368,10 +368,10 @@ public class DigingBucket : MonoBehaviour
 		else if (soil.time < 1f)
 		{
             digingShake.vibrateRange = 0.01f;
-            float hmm = 1f / (pouringRange.y - pouringRange.x);
+            float invPouringRange = 1f / (pouringRange.y - pouringRange.x);
             // Pour rate 0 at 80 degrees rising to 1 per second at 120 and beyond.
-            float kjh = Mathf.Clamp01((Angle - pouringRange.x) * hmm);			
-            float delta = kjh * Time.deltaTime;
+            float pourRate = Mathf.Clamp01((Angle - pouringRange.x) * invPouringRange);			
+            float delta = pourRate * Time.deltaTime;
 
             if (1f > soil.time && delta > 0f)
             {

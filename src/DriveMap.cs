@@ -37,7 +37,7 @@ public class DriveMap : MonoBehaviour
 	public DriveMessage guide;
 	public Driving driving;
 	private AudioClip TestMode; 
-	private AudioClip PraticeMode; 
+	private AudioClip PracticeMode; 
 	public AudioClip failwhistle;
 	private AudioClip cautionment;
 	public AudioSource audio_;
@@ -340,7 +340,7 @@ public class DriveMap : MonoBehaviour
 			if(CheckWheel())
 				State = STATE.START;
 			else
-			 if(CheckWheel_()) 
+			 if(CheckAnyWheel()) 
 				GameEvent.notify(GameEvent.TAG.DRIVE_END_CAUTION);
 			else
 				if(Driving.GEAR.R == driving.gear && !Driving.tutorial)
@@ -355,7 +355,7 @@ public class DriveMap : MonoBehaviour
 			if(LiteMode.Equals(1))
 				State = STATE.FINISH;
 
-			if(CheckWheel_()){
+			if(CheckAnyWheel()){
 				GameEvent.notify(GameEvent.TAG.DRIVE_FINISH_CAUTION);}
 			if(CheckWheel()){
 				GameEvent.notify(GameEvent.TAG.DRIVE_FINISH);
@@ -404,7 +404,7 @@ public class DriveMap : MonoBehaviour
 	/// <summary>
 	/// True when at least one wheel flag is set.
 	/// </summary>
-	bool CheckWheel_(){		
+	bool CheckAnyWheel(){		
 		foreach(KeyValuePair<string, bool> w in wheels)
 		{
 			if(true == w.Value)

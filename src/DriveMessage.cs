@@ -19,7 +19,7 @@ public class DriveMessage : MonoBehaviour
 	private float time_;
 	public AudioSource audio_;
 
-	private AudioClip alram;
+	private AudioClip alarm;
 	private AudioClip guidement;
 
 	private enum GUIDE
@@ -48,7 +48,7 @@ public class DriveMessage : MonoBehaviour
 			GameEvent.notify(GameEvent.TAG.DRIVE_PEDAL_BREAK);
 		}
 
-		alram = Resources.Load ("띠롱") as AudioClip;
+		alarm = Resources.Load ("띠롱") as AudioClip;
 
 
 	}
@@ -187,7 +187,7 @@ public class DriveMessage : MonoBehaviour
 			if(GameEvent.TAG.DRIVE_GEAR_D == tag)
 			{
 				GuideSound("DriveGuide/003",true);
-					NGUITools.PlaySound(alram,DeviceSound.Instance.Effect);
+					NGUITools.PlaySound(alarm,DeviceSound.Instance.Effect);
 
 				
 				SetMessage("[00ff00]핸들[-]을 돌려 방향을 설정합니다.");
@@ -201,7 +201,7 @@ public class DriveMessage : MonoBehaviour
 		case 4:
 			if(GameEvent.TAG.DRIVE_HANDLE == tag)
 			{
-					NGUITools.PlaySound(alram,DeviceSound.Instance.Effect);
+					NGUITools.PlaySound(alarm,DeviceSound.Instance.Effect);
 					GuideSound("DriveGuide/004",true);
 
 				SetMessage("앞바퀴를 볼 수있는[00ff00] 카메라[-]를 누릅니다.");
@@ -220,7 +220,7 @@ public class DriveMessage : MonoBehaviour
 		case 5:
 			if(GameEvent.TAG.DRIVE_CAMERA_FRONT == tag)
 			{
-					NGUITools.PlaySound(alram,DeviceSound.Instance.Effect);
+					NGUITools.PlaySound(alarm,DeviceSound.Instance.Effect);
 					GuideSound("DriveGuide/005",true);
 
 				SetMessage("[00ff00]엑셀[-]을 눌러 주행을 시작합니다.");
@@ -233,7 +233,7 @@ public class DriveMessage : MonoBehaviour
 		
 		case 6:
 			
-				NGUITools.PlaySound(alram,DeviceSound.Instance.Effect);
+				NGUITools.PlaySound(alarm,DeviceSound.Instance.Effect);
 				GuideSound("DriveGuide/006",true);
 
 			SetMessage("사이드미러를 보면서[00ff00]뒷바퀴가[-]\n 통과할때 까지 직진합니다.");
@@ -279,7 +279,7 @@ public class DriveMessage : MonoBehaviour
 			if(GameEvent.TAG.DRIVE_END == tag)
 			{
 					GuideSound("DriveGuide/009",true);
-					NGUITools.PlaySound(alram,DeviceSound.Instance.Effect);
+					NGUITools.PlaySound(alarm,DeviceSound.Instance.Effect);
 				SetMessage("[00ff00]엑셀[-]을 눌러 주행을 시작합니다.");
 				
 				state ++;
@@ -292,7 +292,7 @@ public class DriveMessage : MonoBehaviour
 			if(GameEvent.TAG.DRIVE_PEDAL_ACCEL == tag)
 			{
 					GuideSound("DriveGuide/010",true);
-					NGUITools.PlaySound(alram,DeviceSound.Instance.Effect);
+					NGUITools.PlaySound(alarm,DeviceSound.Instance.Effect);
 				SetMessage("[00ff00]도작지점[-]까지 주행합니다.");
 				
 				state ++;
@@ -348,7 +348,7 @@ public class DriveMessage : MonoBehaviour
 			if(GameEvent.TAG.DRIVE_PEDAL_BREAK == tag)
 			{
 					GuideSound("DriveGuide/014",true);
-					NGUITools.PlaySound(alram,DeviceSound.Instance.Effect);
+					NGUITools.PlaySound(alarm,DeviceSound.Instance.Effect);
 				SetMessage("기어박스에서 [00ff00]R[-]를 선택합니다.");
 					state ++;
 				
@@ -359,7 +359,7 @@ public class DriveMessage : MonoBehaviour
 		case 17:
 			if(GameEvent.TAG.DRIVE_GEAR_R == tag)
 			{
-					NGUITools.PlaySound(alram,DeviceSound.Instance.Effect);
+					NGUITools.PlaySound(alarm,DeviceSound.Instance.Effect);
 				if(!Driving.start_at_end)
 				{
 					SetMessage(" ");	
@@ -389,7 +389,7 @@ public class DriveMessage : MonoBehaviour
 			if(GameEvent.TAG.DRIVE_HANDLE == tag)
 			{
 					GuideSound("DriveGuide/016",true);
-					NGUITools.PlaySound(alram,DeviceSound.Instance.Effect);
+					NGUITools.PlaySound(alarm,DeviceSound.Instance.Effect);
 				SetMessage("뒷바퀴를 볼 수있는[00ff00] 카메라[-]를 누릅니다.");
 				
 				state ++;
@@ -402,7 +402,7 @@ public class DriveMessage : MonoBehaviour
 			if(GameEvent.TAG.DRIVE_CAMERA_REAR == tag)
 			{
 					GuideSound("DriveGuide/017",true);
-					NGUITools.PlaySound(alram,DeviceSound.Instance.Effect);
+					NGUITools.PlaySound(alarm,DeviceSound.Instance.Effect);
 				SetMessage("[00ff00]엑셀[-]을 눌러 주행을 시작합니다.");
 				
 				state ++;
@@ -424,7 +424,7 @@ public class DriveMessage : MonoBehaviour
 		case 20:
 			if(GameEvent.TAG.DRIVE_PEDAL_ACCEL == tag)
 			{
-					NGUITools.PlaySound(alram,DeviceSound.Instance.Effect);
+					NGUITools.PlaySound(alarm,DeviceSound.Instance.Effect);
 				SetMessage(" ");
 				
 				state ++;
@@ -499,7 +499,7 @@ public class DriveMessage : MonoBehaviour
 			if(GameEvent.TAG.DRIVE_PEDAL_BREAK == tag)
 			{
 					GuideSound("DriveGuide/022",true);
-					NGUITools.PlaySound(alram,DeviceSound.Instance.Effect);
+					NGUITools.PlaySound(alarm,DeviceSound.Instance.Effect);
 				SetMessage("기어박스에서 [00ff00]N[-]를 선택합니다.");
 					
 					state ++;
@@ -513,7 +513,7 @@ public class DriveMessage : MonoBehaviour
 			if(GameEvent.TAG.DRIVE_GEAR_N == tag)
 			{
 					GuideSound("DriveGuide/023",true);
-					NGUITools.PlaySound(alram,DeviceSound.Instance.Effect);
+					NGUITools.PlaySound(alarm,DeviceSound.Instance.Effect);
 				SetMessage("수고하셨습니다.");
 				
 				state ++;

@@ -85,8 +85,8 @@ public class OptionScene : MonoBehaviour {
 	
 		// The master switch follows Sound, and the BGM and effect switches take the same state.
 		SetSprite(checkSound, Option.Instance.Sound);
-		SetSprite2(bgmcheck, Option.Instance.Sound);
-		SetSprite2(effectcheck, Option.Instance.Sound);
+		SetChannelSprite(bgmcheck, Option.Instance.Sound);
+		SetChannelSprite(effectcheck, Option.Instance.Sound);
 		DeviceVibrate.Play();
 	}
 
@@ -101,11 +101,11 @@ public class OptionScene : MonoBehaviour {
 
 		if(_slider.value == 0)
 		{
-			SetSprite2(bgmcheck, false);
+			SetChannelSprite(bgmcheck, false);
 		}
 		else
 		{
-			SetSprite2(bgmcheck, true);
+			SetChannelSprite(bgmcheck, true);
 		}
 	}
 
@@ -116,11 +116,11 @@ public class OptionScene : MonoBehaviour {
 
 		if(_slider2.value == 0)
 		{
-			SetSprite2(effectcheck, false);
+			SetChannelSprite(effectcheck, false);
 		}
 		else
 		{
-			SetSprite2(effectcheck, true);
+			SetChannelSprite(effectcheck, true);
 		}
 	}
 
@@ -138,14 +138,14 @@ public class OptionScene : MonoBehaviour {
 	
 	/// <summary>
 	/// Master switches use popup_switch_bg_* sprites, while the per-channel switches use
-	/// popup_switch_* through SetSprite2.
+	/// popup_switch_* through SetChannelSprite.
 	/// </summary>
 	void SetSprite(UISprite sprite, bool on)
 	{
 		sprite.spriteName = on ? "popup_switch_bg_on" : "popup_switch_bg_off";
 	}
 	
-	void SetSprite2(UISprite sprite, bool on)
+	void SetChannelSprite(UISprite sprite, bool on)
 	{
 		sprite.spriteName = on ? "popup_switch_on" : "popup_switch_off";
 	}

@@ -18,8 +18,8 @@ public class UIDigLeftControl : MonoBehaviour {
 	public float length = 100.0f;
 	float invLength = 0.0f;
 
-	float foreDelta = 0.0f;
-	float bodyDelta = 0.0f;
+	float lastFore = 0.0f;
+	float lastBody = 0.0f;
 
 	// Swing ramp, as with Diging's A and D keys.
 	float timeSpan = 0.0f;
@@ -69,10 +69,10 @@ public class UIDigLeftControl : MonoBehaviour {
 		}
 
 		// A jump of 0.8 or more in one frame triggers a shake.
-		if( 0.8f <= Mathf.Abs( foreDelta - fore ) ) {
+		if( 0.8f <= Mathf.Abs( lastFore - fore ) ) {
 			digingShake.Run();
 		}
-		if( 0.8f <= Mathf.Abs( bodyDelta - body ) ) {
+		if( 0.8f <= Mathf.Abs( lastBody - body ) ) {
 			digingShake.Run();
 		}
 
@@ -86,8 +86,8 @@ public class UIDigLeftControl : MonoBehaviour {
 			}
 		}
 
-		foreDelta = fore;
-		bodyDelta = body;
+		lastFore = fore;
+		lastBody = body;
 	}
 
 	public void OnPressButton( GameObject btn ) {

@@ -41,7 +41,7 @@ public class UIDigResult : MonoBehaviour {
 		diesel.Stop();
 		result = success_;
 
-		DeviceSound.Instance.AudioPuase();
+		DeviceSound.Instance.AudioPause();
 
 		if(result)
 		{

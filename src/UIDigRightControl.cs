@@ -18,8 +18,8 @@ public class UIDigRightControl : MonoBehaviour {
 	public float length = 100.0f;
 	float invLength = 0.0f;
 
-	float upperDelta = 0.0f;
-	float bucketDelta = 0.0f;
+	float lastUpper = 0.0f;
+	float lastBucket = 0.0f;
 
 	//!--------------------------------------------------
 	//!	レバー
@@ -129,10 +129,10 @@ public class UIDigRightControl : MonoBehaviour {
 
 		// A jump of 0.8 or more in one frame triggers a shake, e.g. a full lever snapping back to
 		// 0 on release.
-		if( 0.8f <= Mathf.Abs( upperDelta - upper ) ) {
+		if( 0.8f <= Mathf.Abs( lastUpper - upper ) ) {
 			digingShake.Run();
 		}
-		if( 0.8f <= Mathf.Abs( bucketDelta - bucket ) ) {
+		if( 0.8f <= Mathf.Abs( lastBucket - bucket ) ) {
 			digingShake.Run();
 		}
 
@@ -154,8 +154,8 @@ public class UIDigRightControl : MonoBehaviour {
 		}
 
 		// Stored after the shake checks so the next frame compares against this frame.
-		upperDelta = upper;
-		bucketDelta = bucket;
+		lastUpper = upper;
+		lastBucket = bucket;
 	}
 	
 	public void OnPressButton( GameObject btn ) {

@@ -35,7 +35,7 @@ public class UIDriveResult : MonoBehaviour {
 		if(opened)	return;
 		opened = true;
 
-		DeviceSound.Instance.AudioPuase();
+		DeviceSound.Instance.AudioPause();
 
 		success.SetActive(success_);
 		fail.SetActive(!success_);

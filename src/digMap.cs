@@ -30,7 +30,7 @@ public class digMap : MonoBehaviour
     private float _laptime = 240.0f;
     private AudioClip TestMode;
 
-    private AudioClip PraticeMode;
+    private AudioClip PracticeMode;
 
     public AudioClip failwhistle;
 
