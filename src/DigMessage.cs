@@ -156,7 +156,7 @@ public class DigMessage : MonoBehaviour
       {
         // Clip is loaded from Resources each call; a missing path gives a null clip and Play does
         // nothing audible.
-        audio_.clip = Resources.Load(str.ToString()) as AudioClip;
+        audio_.clip = Resources.Load(str) as AudioClip;
         audio_.Play();
         audio_.volume = DeviceSound.Instance.Effect;
       }      
@@ -404,7 +404,7 @@ public class DigMessage : MonoBehaviour
       Destroy(message);
     }
 
-    message = NGUITools.AddChild(gameObject, preMessage) as GameObject;
+    message = NGUITools.AddChild(gameObject, preMessage);
     
     message.SetActive(true);
     message.GetComponent<UILabel>().text = text;
@@ -643,7 +643,7 @@ public class DigMessage : MonoBehaviour
         EnableRange();
         // PlayerPrefs value 1 turns on lite mode, which opens the map tutorial and panel at this
         // step.
-        if (LiteMode.Equals(1))
+        if (LiteMode == 1)
         {
           Map.SendMessage("ShowTutorial",true);
           LitePanel.SetActive(true);

@@ -125,7 +125,7 @@ public class DriveMap : MonoBehaviour
 		}
 		if(Input.GetKeyDown(KeyCode.Escape))
 		{
-			pause.gameObject.SetActive(true);
+			pause.SetActive(true);
 		}
 	}
 	
@@ -352,7 +352,7 @@ public class DriveMap : MonoBehaviour
 		case STATE.START:
 			// In lite mode the reverse leg finishes at once, and the checks below still run this
 			// frame.
-			if(LiteMode.Equals(1))
+			if(1 == LiteMode)
 				State = STATE.FINISH;
 
 			if(CheckAnyWheel()){
@@ -475,7 +475,7 @@ public class DriveMap : MonoBehaviour
 		{			
 			tutorialResult.SetActive(true);
 			tutorialResult.SendMessage("OnOpen",int_collision);
-			if(LiteMode.Equals(1))
+			if(1 == LiteMode)
 				LitePanel.SetActive(true);
 		}	
 		Sound.SetActive(false);
@@ -565,7 +565,7 @@ public class DriveMap : MonoBehaviour
 			{
 				RenderTexture_.SetActive(true);
 			}
-			message.GetComponentInChildren<UISprite>().spriteName = string.Format("ex_PpMsg_icon_01");
+			message.GetComponentInChildren<UISprite>().spriteName = "ex_PpMsg_icon_01";
 		}else
 		{
 			message.GetComponentInChildren<UISprite>().spriteName = string.Format("ex_PpMsg_icon_{0}", index.ToString("D2"));
@@ -594,7 +594,7 @@ public class DriveMap : MonoBehaviour
 		// A clip already playing is not interrupted, so a new voice line is dropped.
 		if(on){
 			if(!audio_.isPlaying){
-				audio_.clip = Resources.Load(str as string) as AudioClip;
+				audio_.clip = Resources.Load(str) as AudioClip;
 				audio_.Play();
 			}
 		on =false;	

@@ -131,7 +131,7 @@ public class DriveMessage : MonoBehaviour
 		
 		if(on){
 			if(!audio_.isPlaying){
-				audio_.clip = Resources.Load(str as string) as AudioClip;
+				audio_.clip = Resources.Load(str) as AudioClip;
 				audio_.Play();
 				audio_.volume = DeviceSound.Instance.Effect;
 			}

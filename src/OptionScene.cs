@@ -188,7 +188,7 @@ public class OptionScene : MonoBehaviour {
 	public void Load()
 	{
 		// Vibration defaults to on when option_vibration was never saved.
-		Option.Instance.Vibration = (1 == PlayerPrefs.GetInt("option_vibration", 1)) ? true : false;
+		Option.Instance.Vibration = (1 == PlayerPrefs.GetInt("option_vibration", 1));
 		Option.Instance.Sound = DeviceSound.Instance.Enable;
 		
 		// With sound off, the sliders show 0 rather than the stored levels.

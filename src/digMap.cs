@@ -65,13 +65,13 @@ public class digMap : MonoBehaviour
     {
         // Subscribed here and removed in OnDestroy so a reloaded scene does not leave a handler on
         // the old instance.
-        GameEvent.notify += new GameEvent.NOTIFY(OnGameEventNotify);
+        GameEvent.notify += OnGameEventNotify;
         Sound = GameObject.Find("Sound");
     }
 
     void OnDestroy()
     {
-        GameEvent.notify -= new GameEvent.NOTIFY(OnGameEventNotify);
+        GameEvent.notify -= OnGameEventNotify;
     }
 
     /// <summary>
@@ -146,7 +146,7 @@ public class digMap : MonoBehaviour
 
         if (Input.GetKeyDown(KeyCode.Escape))
         {
-            pause.gameObject.SetActive(true);
+            pause.SetActive(true);
         }
 
         UpdateLaptime();
@@ -398,7 +398,7 @@ public class digMap : MonoBehaviour
         // digits, e.g. 9 gives ex_PpMsg_icon_09.
         if (index >= 17)
         {
-            message.GetComponentInChildren<UISprite>().spriteName = string.Format("ex_PpMsg_icon_07");
+            message.GetComponentInChildren<UISprite>().spriteName = "ex_PpMsg_icon_07";
         }
         else
         {
@@ -520,7 +520,7 @@ public class digMap : MonoBehaviour
         {
             if (audio_.isPlaying == false)
             {
-                audio_.clip = Resources.Load(str.ToString()) as AudioClip;
+                audio_.clip = Resources.Load(str) as AudioClip;
                 audio_.Play();
             }
             on = false;
