@@ -179,7 +179,7 @@ public class DriveMessage : MonoBehaviour
 				ShowGuide((int)GUIDE.HANDLE);
 			}
 			else
-				ShowGuide(3);
+				ShowGuide((int)GUIDE.GEAR_D);
 			
 			break;
 		
@@ -213,7 +213,7 @@ public class DriveMessage : MonoBehaviour
 					ShowGuide((int)GUIDE.PEDAL_ACCEL);
 					state ++;
 				}else
-					ShowGuide(7);
+					ShowGuide((int)GUIDE.CAMERA_FRONT);
 			}
 			break;
 		
