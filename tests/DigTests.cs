@@ -3,8 +3,9 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Jobs 9, 10, 11, 13 and 14 on the dig course, played with the example's sessions (example/sessions/dig-*),
-// then the rules they rest on: digMap's scoring and cautions, DigingBucket's cycle, DigMessage's steps.
+// The dig course: test, practice, pause, scene parts and the lite edition, played with the example's
+// sessions (example/sessions/dig-*), then the rules they rest on: digMap's scoring and cautions,
+// DigingBucket's cycle, DigMessage's steps.
 public class DigTests
 {
 	static string[] Lines(string session)

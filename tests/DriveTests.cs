@@ -2,8 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Jobs 6, 7, 8, 11 and 14 on the drive course, played with the example's commands, then the rules
-// they rest on: DriveMap's states and fouls, DriveMessage's steps, Driving's events.
+// The drive course: test, practice, controls, pause and the lite edition, played with the example's
+// commands, then the rules they rest on: DriveMap's states and fouls, DriveMessage's steps, Driving's
+// events.
 public class DriveTests
 {
 	// Lane A to lane B: left, straight, right; the reverse leg retraces it (right, straight, left).

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 to 5 and 12: start-up, menu, options, tutorial slides, mode scenes, sound and vibration.
+// Start-up, menu, options, tutorial slides, mode scenes, sound and vibration.
 public class StartTests
 {
 	[Fact]
