@@ -545,6 +545,6 @@ public class DigingBucket : MonoBehaviour
     void DeleteStone()
     {
         for (int i = 0; i < delete.Length; i++)
-            Destroy(delete[i].gameObject);
+            Destroy(delete[i]);
     }
 }
