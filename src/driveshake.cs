@@ -12,7 +12,7 @@ public class driveshake : MonoBehaviour
         // Offset is redrawn every frame from the main body position, so it never accumulates; a
         // vibvate_num of 0 keeps the top fixed on it.
         float randomnum = Random.Range(0, vibvate_num);
-        Vector3 vivNum = new Vector3(randomnum, 0, randomnum);
-        top_body.transform.position = Main_body.transform.position + vivNum;
+        Vector3 offset = new Vector3(randomnum, 0, randomnum);
+        top_body.transform.position = Main_body.transform.position + offset;
     }
 }
